@@ -1,0 +1,174 @@
+using System;
+using System.Threading.Tasks;
+using EasyPay.Tool;
+using EasyPay.View;
+using HandyControl.Controls;
+using HandyControl.Data;
+using HandyControl.Themes;
+using HandyControl.Tools.Extension;
+using NetPowAnalysisUnite;
+
+namespace EasyPay
+{
+    public abstract class BaseUserAccount:IUserAccount
+    {
+        protected Func<LoginType> GetLoginType { get; set; }
+        protected Func<LoginType> GetPayType { get; set; }
+
+        public string PurchaseSource { get; set; }
+        public bool IsHasShowVip { get; set; }
+        public event Action<LoginStatus> CurrentLoginStatusChanged;
+        public event Action<PrivilegeStatus> CurrentPrivilegeStatusChanged;
+        public event Action<int, string, int, string, string, bool> VipPurchased;
+        public event Action<string, bool> enterVipPurchased;
+        public event Action<string, string, string, string> LoginTrackChange;
+        /// <summary>
+        /// 触发会员按钮的事件
+        /// </summary>
+        public event Action<string> ClickVipBuyButtonAction;
+
+        public abstract UserAccountType AccountType { get; }
+        public PrivilegeItem[] Privileges { get;protected set; }
+
+
+        public UserInfo User { get; protected set; }
+
+
+        private LoginStatus currentLoginStatus = LoginStatus.Fail;
+        public LoginStatus CurrentLoginStatus
+        {
+            get => currentLoginStatus;
+            protected set
+            {
+                currentLoginStatus = value;
+                CurrentLoginStatusChanged?.Invoke(value);
+            }
+        }
+
+        private PrivilegeStatus currentLPrivilegeStatus = PrivilegeStatus.Fail;
+        public PrivilegeStatus CurrentLPrivilegeStatus
+        {
+            get => currentLPrivilegeStatus;
+            protected set
+            {
+                if (currentLPrivilegeStatus != value)
+                {
+                    currentLPrivilegeStatus = value;
+                    CurrentPrivilegeStatusChanged?.Invoke(value);
+                }
+            }
+        }
+
+        public Platform CurrentPlatform { get; protected set; }
+
+
+        public BaseUserAccount()
+        {
+            CurrentPlatform = EnvironmentHelper.IsUWPEnvironment ? Platform.UWP : Platform.Win;
+        }
+
+        public void NotifyPurchased(int amount, string unit, int kind, string channel, string orderNo, bool suc)
+        {
+            VipPurchased?.Invoke(amount, unit, kind, channel, orderNo, suc);
+        }
+
+        /// <summary>
+        /// 获取微软登录类型
+        /// </summary>
+        /// <param name="func"></param>
+        public void SetWin32LoginType(Func<LoginType> func)
+        {
+            GetLoginType = (Func<LoginType>)func;
+        }
+
+        /// <summary>
+        /// 获取微软支付类型
+        /// </summary>
+        /// <param name="func"></param>
+        public void SetWin32PayType(Func<LoginType> func)
+        {
+            GetPayType = (Func<LoginType>)func;
+        }
+
+        /// <summary>
+        /// 获取入口和价格的关系
+        /// </summary>
+        /// <param name="purchaseSourc"></param>
+        /// <param name="succ"></param>
+        public void NotifyEnterPurchased(string purchaseSourc, bool succ)
+        {
+            enterVipPurchased?.Invoke(purchaseSourc, succ);
+        }
+
+        /// <summary>
+        /// 带入口支付
+        /// </summary>
+        /// <param name="purchaseSourc"></param>
+        public void NotifyEnterVipBuyAction(string purchaseSourc)
+        {
+            ClickVipBuyButtonAction?.Invoke(purchaseSourc);
+        }
+
+
+        /// <summary>
+        /// 触发登录事件
+        /// ActionType登录类型，Statue状态，FailReason失败原因
+        /// </summary>
+        public void NotifyLogin(string ActionType, string Statue, string FailReason)
+        {
+            LoginTrackChange?.Invoke(ActionType, Statue, FailReason, PurchaseSource);
+        }
+
+        /// <summary>
+        /// 保存用户登陆信息
+        /// </summary>
+        protected void SetUserCache()
+        {
+            LocalDataFactory.GetLocalDataByCurrentEnv().SetValue("UserInfo", User.ToString());
+        }
+
+        /// <summary>
+        /// 获取用户登录信息
+        /// </summary>
+        protected UserInfo GetUserCache()
+        {
+            return UserInfo.ToUserInfo(LocalDataFactory.GetLocalDataByCurrentEnv().GetValue("UserInfo"));
+        }
+
+        public void ShowLoginView(string purchaseSource1)
+        {
+            PurchaseSource = purchaseSource1;
+            Dialog.Show<View.UserInfo>("Main");//打开账户详细界面
+        }
+
+        public void ShowPurchaseView(string purchaseSource1)
+        {
+            if (IsHasShowVip)
+            {
+                //二次点击取消会员按钮不显示主界面
+                System.Windows.Application.Current.MainWindow.Show();
+                System.Windows.Application.Current.MainWindow.WindowState = System.Windows.WindowState.Normal;
+                System.Windows.Application.Current.MainWindow.Activate();
+                return;
+            }
+
+            PurchaseSource = purchaseSource1;  //获取是被哪个按钮触发
+            var userInfoWindow = Dialog.Show<BuyVIP>("Main");
+
+            _ = userInfoWindow.GetResultAsync<object>();
+
+            IsHasShowVip = true;
+        }
+
+
+        public abstract Task<PayResult> Purchase(PrivilegeItem privilegeItem);
+
+        public abstract Task<bool> UserLoginAsync();
+
+        public abstract bool UserLogoutAsync();
+
+        public abstract Task<bool> GetAllPrivilegeItem();
+
+        public abstract Task<bool> DefaultUserLoginAsync(bool useCache);
+    }
+}
