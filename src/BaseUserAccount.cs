@@ -3,8 +3,6 @@ using System.Threading.Tasks;
 using EasyPay.Tool;
 using EasyPay.View;
 using HandyControl.Controls;
-using HandyControl.Data;
-using HandyControl.Themes;
 using HandyControl.Tools.Extension;
 using NetPowAnalysisUnite;
 

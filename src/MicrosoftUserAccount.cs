@@ -173,9 +173,8 @@ namespace EasyPay
         }
         private void AssociationWindow()
         {
-            IInitializeWithWindow c = (IInitializeWithWindow)(object)microsoftStoreContext;
             IntPtr windowHandle = new WindowInteropHelper(MainWindowSingletonProvider.GetInstance.MainWindow).Handle;
-            c.Initialize(windowHandle);
+            WinRT.Interop.InitializeWithWindow.Initialize(microsoftStoreContext, windowHandle);
         }
         public override bool UserLogoutAsync()
         {
@@ -188,7 +187,7 @@ namespace EasyPay
         {
             microsoftStoreContext = StoreContext.GetDefault();
             var userInfo = GetUserCache();
-            if (userInfo != null && (DateTime.Now - userInfo.UpdateDate).TotalDays > 7 && useCache)
+            if (userInfo != null && (DateTime.Now - userInfo.UpdateDate).TotalDays < 7 && useCache)
             {
 
                 User = userInfo;

@@ -138,6 +138,7 @@ namespace EasyPay
             window.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
             webBrowser.Navigating += WebBrowser_Navigating;
             webBrowser.Navigated += WebBrowser_Navigated;
+            if (webBrowser.Parent is System.Windows.Window previous) previous.Content = null;
             window.Content = webBrowser;
             webBrowser.Navigate(url);
             return window.ShowDialog();
@@ -192,6 +193,7 @@ namespace EasyPay
 
         private void WebBrowser_Navigated(object sender, System.Windows.Navigation.NavigationEventArgs e)
         {
+            SuppressScriptErrors(webBrowser, true);
         }
 
         public static void SuppressScriptErrors(System.Windows.Controls.WebBrowser browser, bool silent)

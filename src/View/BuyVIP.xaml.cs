@@ -15,6 +15,7 @@ namespace EasyPay.View
         {
             InitializeComponent();
             this.DataContext = new EasyPay.ViewModel.BuyVIPViewModel();
+            this.Loaded += (sender, e) => ((BuyVIPViewModel)this.DataContext).LoadCommand.Execute(null);
         }
 
         private void CloseButton_Click(object sender, System.Windows.RoutedEventArgs e)

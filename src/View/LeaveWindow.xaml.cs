@@ -1,8 +1,7 @@
 using EasyPay.Control;
-using HandyControl.Themes;
+using EasyPay.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
-using Button = HandyControl.Controls.Button;
 
 namespace EasyPay.View
 {
@@ -14,6 +13,7 @@ namespace EasyPay.View
         public LeaveWindow()
         {
             InitializeComponent();
+            DataContext = new LeaveViewModel();
         }
 
         private void CheckBox_Checked(object sender, RoutedEventArgs e)

@@ -17,6 +17,7 @@ namespace EasyPay.View
         {
             InitializeComponent();
             DataContext = new QRCodeViewModel();
+            Loaded += (sender, e) => ((QRCodeViewModel)DataContext).LoadedCommand.Execute(null);
         }
     }
 }

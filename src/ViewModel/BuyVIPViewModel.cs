@@ -4,7 +4,6 @@ using EasyPay.View;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using HandyControl.Controls;
-using HandyControl.Data;
 using HandyControl.Tools.Extension;
 using System;
 using System.Collections.ObjectModel;

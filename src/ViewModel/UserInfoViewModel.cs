@@ -9,6 +9,8 @@ using HandyControl.Tools.Extension;
 
 namespace EasyPay.ViewModel
 {
+    using UserInfo = EasyPay.Model.UserInfo;
+
     /// <summary>
     /// Account panel that copies state from UserAccountHelper.DefaultAccount and refreshes on each
     /// login status change.

@@ -1,0 +1,7 @@
+namespace EasyPay.JsonModel
+{
+    public class WechatLoginJsonModel
+    {
+        public string openid { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace EasyPay
+{
+    public enum LoginStatus
+    {
+        Fail,
+        Loading,
+        Suc
+    }
+}

@@ -1,0 +1,8 @@
+namespace EasyPay
+{
+    public enum LoginType
+    {
+        Wechat,
+        ALI
+    }
+}

@@ -1,0 +1,9 @@
+namespace EasyPay
+{
+    public enum PrivilegeStatus
+    {
+        Fail,
+        Loading,
+        Suc
+    }
+}

@@ -1,0 +1,8 @@
+namespace EasyPay
+{
+    public enum UserAccountType
+    {
+        Nation,
+        Mircosoft
+    }
+}
