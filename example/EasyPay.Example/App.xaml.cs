@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace EasyPay.Example
+{
+    public partial class App : Application
+    {
+    }
+}
