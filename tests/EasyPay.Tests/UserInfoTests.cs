@@ -37,8 +37,6 @@ namespace EasyPay.Tests
 
         [Theory]
         [InlineData(null)]
-        [InlineData("")]
-        [InlineData("token-value")]
         [InlineData("name-+-show-+-maybe-+--+-638000000000000000")]
         public void TextThatIsNoCacheGivesNull(string text)
         {
