@@ -1,5 +1,7 @@
 // Stand-in for HandyControl's Dialog (the HandyControl package is not served): shows the content
-// in a window owned by the application's main window, not modal; the token is not needed.
+// in a window owned by the application's main window, not modal; the token is not needed. The
+// window is shown on a later dispatcher pass, after the caller has configured the dialog, and
+// content that closes itself has no close box.
 using System;
 using System.Windows;
 
@@ -22,6 +24,11 @@ namespace HandyControl.Controls
 
         internal object DataContext => (window.Content as FrameworkElement)?.DataContext;
 
+        internal WindowStyle WindowStyle
+        {
+            set => window.WindowStyle = value;
+        }
+
         internal event EventHandler Closed
         {
             add => window.Closed += value;
@@ -36,7 +43,7 @@ namespace HandyControl.Controls
         public static Dialog Show(object content, string token = "")
         {
             var dialog = new Dialog(content);
-            dialog.window.Show();
+            dialog.window.Dispatcher.BeginInvoke(new Action(dialog.window.Show));
             return dialog;
         }
 

@@ -20,8 +20,8 @@ namespace HandyControl.Tools.Extension
         }
 
         /// <summary>
-        /// Lets the content's DataContext close the dialog through CloseAction, and completes with
-        /// its Result when the dialog closes, by that action or by hand.
+        /// Lets the content's DataContext close the dialog through CloseAction, without a close box,
+        /// and completes with its Result when the dialog closes.
         /// </summary>
         public static Task<TResult> GetResultAsync<TResult>(this Dialog dialog)
         {
@@ -30,6 +30,7 @@ namespace HandyControl.Tools.Extension
             if (resultable != null)
             {
                 resultable.CloseAction = dialog.Close;
+                dialog.WindowStyle = System.Windows.WindowStyle.None;
             }
             dialog.Closed += (sender, e) => completion.TrySetResult(resultable != null ? resultable.Result : default);
             return completion.Task;
