@@ -136,7 +136,9 @@ namespace EasyPay
             window.ResizeMode = System.Windows.ResizeMode.NoResize;
             window.Owner = System.Windows.Application.Current.MainWindow;
             window.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
+            webBrowser.Navigating -= WebBrowser_Navigating;
             webBrowser.Navigating += WebBrowser_Navigating;
+            webBrowser.Navigated -= WebBrowser_Navigated;
             webBrowser.Navigated += WebBrowser_Navigated;
             if (webBrowser.Parent is System.Windows.Window previous) previous.Content = null;
             window.Content = webBrowser;

@@ -50,6 +50,7 @@ namespace EasyPay.Model
             {
                 string result = "";
                 var response = ex.Response;
+                if (response == null) throw;
                 using (var r = response)
                 {
                     var httpResponse = (HttpWebResponse)r;

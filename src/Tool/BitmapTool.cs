@@ -37,6 +37,7 @@ namespace EasyPay.Tool
             MemoryStream ms = new MemoryStream();
             // PNG is lossless, so QR modules keep hard black and white edges.
             bmp.Save(ms, ImageFormat.Png);
+            ms.Position = 0;
             BitmapImage bmpImage = new BitmapImage();
             bmpImage.BeginInit();//BeginInit和EndInit之间进行多个更改以避免将属性设置彼此依赖的情况
             bmpImage.StreamSource = ms;

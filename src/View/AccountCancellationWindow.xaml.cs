@@ -41,12 +41,12 @@ namespace EasyPay.View
                 try
                 {
                     DoCancellation();
+                    this.DialogResult = true;
+                    this.Close();
                 }
                 catch (Exception)
                 {
                 }
-                this.DialogResult = true;
-                this.Close();
             }
         }
 

@@ -140,11 +140,11 @@ namespace EasyPay.ViewModel
             // Version 5 gives 37 by 37 modules. With QRCoder's 4-module quiet zone and pixel = 4,
             // the image is 45 × 4 = 180 pixels square. Error correction is low, and UTF-8 is
             // forced with a BOM.
-            QRCodeGenerator codeGenerator = new QRCodeGenerator();
-            var data = codeGenerator.CreateQrCode(msg, QRCodeGenerator.ECCLevel.L, true, true, QRCodeGenerator.EciMode.Utf8, version);
-            QRCode qrcode = new QRCode(data);
+            using QRCodeGenerator codeGenerator = new QRCodeGenerator();
+            using var data = codeGenerator.CreateQrCode(msg, QRCodeGenerator.ECCLevel.L, true, true, QRCodeGenerator.EciMode.Utf8, version);
+            using QRCode qrcode = new QRCode(data);
             // No icon is passed, so the icon size and border arguments have no effect.
-            Bitmap bitmap = qrcode.GetGraphic(pixel, Color.Black, Color.White, null, 32, 2, true);
+            using Bitmap bitmap = qrcode.GetGraphic(pixel, Color.Black, Color.White, null, 32, 2, true);
             BitmapImage bitmapImage = bitmap.ToBitmapImage();
             return bitmapImage;
         }

@@ -88,8 +88,8 @@ namespace EasyPay.ViewModel
 
         /// <summary>
         /// Invoke runs synchronously on the UI dispatcher, so the caller waits until the properties
-        /// are set. IsVIP keeps its old value when User is null. UserInfo is only replaced here,
-        /// never cleared.
+        /// are set. IsVIP keeps its old value when User is null. UserInfo is cleared unless the
+        /// login succeeded.
         /// </summary>
         public void GetUseAccountMessage()
         {
@@ -114,14 +114,16 @@ namespace EasyPay.ViewModel
                         };
                     }
                 }
+                else
+                {
+                    UserInfo = null;
+                }
             })
             );
         }
         private void DefaultAccount_CurrentLoginStatusChanged(LoginStatus loginStatus)
         {
             GetUseAccountMessage();
-            // UserInfo can be a snapshot from an earlier login, since GetUseAccountMessage does
-            // not clear it.
             if (this.UserInfo != null)
             {
                 NetPowAnalysisUnite.NetPowAnalysisManager.NotifyVipChanged(this.UserInfo.IsVIP);
