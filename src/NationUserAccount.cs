@@ -23,11 +23,11 @@ namespace EasyPay
             get {
                 if (LoginType == LoginType.Wechat)
                 {
-                    return string.Format("https://open.weixin.qq.com/connect/qrconnect?appid={0}&redirect_uri={1}&response_type=code&scope=snsapi_login&state=STATE#wechat_redirect", AccountConfig.WeChatLogin_WebURL_Arg_APPID, UrlEncode("https://www.payservice.example"));
+                    return string.Format(AccountConfig.WeChatLogin_WebURL, AccountConfig.WeChatLogin_WebURL_Arg_APPID, UrlEncode("https://www.payservice.example"));
                 }
                 else
                 {
-                    return string.Format("https://openauth.alipay.com/oauth2/publicAppAuthorize.htm?app_id={0}&scope=auth_user&redirect_uri={1}", AccountConfig.ALILogin_WebURL_Arg_APPID, UrlEncode("https://pay.payservice.example/appPay/api/authorize/callback/alipay"));
+                    return string.Format(AccountConfig.ALILogin_WebURL, AccountConfig.ALILogin_WebURL_Arg_APPID, UrlEncode("https://pay.payservice.example/appPay/api/authorize/callback/alipay"));
                 }
             }
         }
@@ -53,7 +53,7 @@ namespace EasyPay
 
         private bool GetWeChatUserKeyByUserID(string userID)
         {
-            var req = new RestRequest(AddParamToURL("https://api.weixin.qq.com/sns/oauth2/access_token?grant_type=authorization_code",
+            var req = new RestRequest(AddParamToURL(AccountConfig.WeChatLogin_AUTHURL,
                 new KeyValuePair<string, string>("appid", AccountConfig.WeChatLogin_WebURL_Arg_APPID),
                 new KeyValuePair<string, string>("secret", AccountConfig.WeChatLogin_AUTHURL_Arg_Secret),
                 new KeyValuePair<string, string>("code", userID)), Method.GET);
