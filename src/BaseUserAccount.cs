@@ -76,7 +76,7 @@ namespace EasyPay
         /// <param name="func"></param>
         public void SetWin32LoginType(Func<LoginType> func)
         {
-            GetLoginType = (Func<LoginType>)func;
+            GetLoginType = func;
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace EasyPay
         /// <param name="func"></param>
         public void SetWin32PayType(Func<LoginType> func)
         {
-            GetPayType = (Func<LoginType>)func;
+            GetPayType = func;
         }
 
         /// <summary>

@@ -104,7 +104,6 @@ namespace EasyPay
             if (IsResultOK(response))
             {
                 var wrapModel = response.Data;
-                _ = wrapModel.data.userId;
                 var isVip = wrapModel.data.isR;
                 var expiredDate = wrapModel.data.timeExpire;
                 userKey = wrapModel.data.userId;

@@ -53,7 +53,6 @@ namespace EasyPay.Model
                 if (response == null) throw;
                 using (var r = response)
                 {
-                    var httpResponse = (HttpWebResponse)r;
                     using (var data0 = r.GetResponseStream())
                     {
                         using (var reader0 = new StreamReader(data0))

@@ -91,7 +91,7 @@ namespace EasyPay.Tool
                 //永久
                 type = 13;
             }
-            var aItem = new PrivilegeItem()
+            return new PrivilegeItem()
             {
                 Key = product.StoreId,
                 Price = product.Price.FormattedPrice,
@@ -100,7 +100,6 @@ namespace EasyPay.Tool
                 DigitalPrice = digitalPrice,
                 VIPType = type
             };
-            return aItem;
         }
     }
 }

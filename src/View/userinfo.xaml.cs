@@ -29,8 +29,7 @@ namespace EasyPay.View
             accountCancellationWindow.Owner = MainWindowSingletonProvider.GetInstance.MainWindow;
             accountCancellationWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             accountCancellationWindow.ShowDialog();
-            var iscancellation = accountCancellationWindow.DialogResult;
-            if (iscancellation == true)
+            if (accountCancellationWindow.DialogResult == true)
             {
                 (this.DataContext as UserInfoViewModel).Logout();
             }

@@ -370,7 +370,7 @@ namespace EasyPay.ViewModel
                             // Types 7, 1, 3, 12 and 13 get localized titles. Any other type keeps
                             // the server title. GetI18NString returns null when the resource key
                             // is missing.
-                            switch ((int)item.VIPType)
+                            switch (item.VIPType)
                             {
                                 case 7:
                                     title = GetI18NString("VIP_Week");
@@ -394,7 +394,7 @@ namespace EasyPay.ViewModel
                                     if (!CountDownIsOver())
                                     {
                                         double cash = item.DigitalPrice;
-                                        if (double.TryParse(item.Price.ToString(), out cash))
+                                        if (double.TryParse(item.Price, out cash))
                                         {
                                             item.DigitalPrice = cash;
                                         }
@@ -436,7 +436,7 @@ namespace EasyPay.ViewModel
                 {
                     // On win32 the sign-in dialog is awaited. Purchase continues only if
                     // UserLoginStatus became Suc meanwhile, through the login event.
-                    var result = await Dialog.Show(new UserLogin(), "BuyVIP").Initialize<UserLoginViewModel>(v =>
+                    await Dialog.Show(new UserLogin(), "BuyVIP").Initialize<UserLoginViewModel>(v =>
                     {
 
                     }).GetResultAsync<bool>();
@@ -478,7 +478,7 @@ namespace EasyPay.ViewModel
             {
                 // The QR dialog's result is not used. Success is judged afterwards from
                 // User.IsVIP.
-                var qrCodeResult = await Dialog.Show(new QRCode(), "BuyVIP").Initialize<QRCodeViewModel>(v =>
+                await Dialog.Show(new QRCode(), "BuyVIP").Initialize<QRCodeViewModel>(v =>
                 {
                 v.Privilege = privilegeItem;
                 }).GetResultAsync<object>();
@@ -541,7 +541,7 @@ namespace EasyPay.ViewModel
                 if (PurchaseItems.Count > 0)
                 {
                     (leaveDialog.DataContext as LeaveViewModel).PermanentMember =EnvironmentHelper.IsUWPEnvironment
-                        ? PurchaseItems[0].DisplayPrice.ToString()
+                        ? PurchaseItems[0].DisplayPrice
                         : PurchaseItems[0].Price.ToString().Replace("￥", "");
                     (leaveDialog.DataContext as LeaveViewModel).PriceBeforeDiscount = PurchaseItems[0].DisplayPrice.Replace("￥", "");
                 }
@@ -628,8 +628,7 @@ namespace EasyPay.ViewModel
                 }
                 else
                 {
-                    TimeSpan actulSpan = firstTime.AddHours(24) - DateTime.Now;
-                    CountDownTimeSpan = actulSpan;
+                    CountDownTimeSpan = firstTime.AddHours(24) - DateTime.Now;
                 }
 
             }

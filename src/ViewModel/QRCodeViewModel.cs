@@ -145,8 +145,7 @@ namespace EasyPay.ViewModel
             using QRCode qrcode = new QRCode(data);
             // No icon is passed, so the icon size and border arguments have no effect.
             using Bitmap bitmap = qrcode.GetGraphic(pixel, Color.Black, Color.White, null, 32, 2, true);
-            BitmapImage bitmapImage = bitmap.ToBitmapImage();
-            return bitmapImage;
+            return bitmap.ToBitmapImage();
         }
     }
 }
