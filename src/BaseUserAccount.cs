@@ -91,30 +91,30 @@ namespace EasyPay
         /// <summary>
         /// 获取入口和价格的关系
         /// </summary>
-        /// <param name="purchaseSourc"></param>
+        /// <param name="purchaseSource"></param>
         /// <param name="succ"></param>
-        public void NotifyEnterPurchased(string purchaseSourc, bool succ)
+        public void NotifyEnterPurchased(string purchaseSource, bool succ)
         {
-            enterVipPurchased?.Invoke(purchaseSourc, succ);
+            enterVipPurchased?.Invoke(purchaseSource, succ);
         }
 
         /// <summary>
         /// 带入口支付
         /// </summary>
-        /// <param name="purchaseSourc"></param>
-        public void NotifyEnterVipBuyAction(string purchaseSourc)
+        /// <param name="purchaseSource"></param>
+        public void NotifyEnterVipBuyAction(string purchaseSource)
         {
-            ClickVipBuyButtonAction?.Invoke(purchaseSourc);
+            ClickVipBuyButtonAction?.Invoke(purchaseSource);
         }
 
 
         /// <summary>
         /// 触发登录事件
-        /// ActionType登录类型，Statue状态，FailReason失败原因
+        /// ActionType登录类型，Status状态，FailReason失败原因
         /// </summary>
-        public void NotifyLogin(string ActionType, string Statue, string FailReason)
+        public void NotifyLogin(string ActionType, string Status, string FailReason)
         {
-            LoginTrackChange?.Invoke(ActionType, Statue, FailReason, PurchaseSource);
+            LoginTrackChange?.Invoke(ActionType, Status, FailReason, PurchaseSource);
         }
 
         /// <summary>
@@ -133,13 +133,13 @@ namespace EasyPay
             return UserInfo.ToUserInfo(LocalDataFactory.GetLocalDataByCurrentEnv().GetValue("UserInfo"));
         }
 
-        public void ShowLoginView(string purchaseSource1)
+        public void ShowLoginView(string purchaseSource)
         {
-            PurchaseSource = purchaseSource1;
+            PurchaseSource = purchaseSource;
             Dialog.Show<View.UserInfo>("Main");//打开账户详细界面
         }
 
-        public void ShowPurchaseView(string purchaseSource1)
+        public void ShowPurchaseView(string purchaseSource)
         {
             if (IsHasShowVip)
             {
@@ -150,10 +150,10 @@ namespace EasyPay
                 return;
             }
 
-            PurchaseSource = purchaseSource1;  //获取是被哪个按钮触发
-            var userInfoWindow = Dialog.Show<BuyVIP>("Main");
+            PurchaseSource = purchaseSource;  //获取是被哪个按钮触发
+            var buyVipDialog = Dialog.Show<BuyVIP>("Main");
 
-            _ = userInfoWindow.GetResultAsync<object>();
+            _ = buyVipDialog.GetResultAsync<object>();
 
             IsHasShowVip = true;
         }

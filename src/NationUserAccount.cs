@@ -38,7 +38,7 @@ namespace EasyPay
 
         private System.Windows.Window window;
         private System.Windows.Controls.WebBrowser webBrowser;
-        private Uri redirectUlr = null;
+        private Uri redirectUrl = null;
         private string OrderNo { get; set; }
 
         public string accessToken { get; set;}
@@ -51,12 +51,12 @@ namespace EasyPay
         }
         public override UserAccountType AccountType => UserAccountType.Nation;
 
-        private bool GetWeChatUserKeyByUserID(string userID)
+        private bool GetWeChatUserKeyByCode(string code)
         {
             var req = new RestRequest(AddParamToURL(AccountConfig.WeChatLogin_AUTHURL,
                 new KeyValuePair<string, string>("appid", AccountConfig.WeChatLogin_WebURL_Arg_APPID),
                 new KeyValuePair<string, string>("secret", AccountConfig.WeChatLogin_AUTHURL_Arg_Secret),
-                new KeyValuePair<string, string>("code", userID)), Method.GET);
+                new KeyValuePair<string, string>("code", code)), Method.GET);
             req.OnBeforeDeserialization = resp => { resp.ContentType = "application/json"; };
             var loginModel = restClient.Get<JsonModel.WechatLoginJsonModel>(req).Data;
             if (loginModel == null)
@@ -72,7 +72,7 @@ namespace EasyPay
             LoginType = GetLoginType();
             CurrentLoginStatus = LoginStatus.Loading;
             OpenLoginWeb(LoginURL);
-            if (redirectUlr == null)
+            if (redirectUrl == null)
             {
                 CurrentLoginStatus = LoginStatus.Fail;
                 return Task.Run(() =>
@@ -81,8 +81,8 @@ namespace EasyPay
                 });
             }
             return Task.Run(() => {
-                var result = GetUserInfoByRedirectURL(redirectUlr);
-                redirectUlr = null;
+                var result = GetUserInfoByRedirectURL(redirectUrl);
+                redirectUrl = null;
                 if (result)
                 {
                     CurrentLoginStatus = LoginStatus.Suc;
@@ -149,7 +149,7 @@ namespace EasyPay
             //当跳到我们设置的网址时就记录此url并关闭窗口
             if (NavigationURLIsMatch(e.Uri))
             {
-                redirectUlr = e.Uri;
+                redirectUrl = e.Uri;
                 if (window.DialogResult == null)
                 {
                     window.DialogResult = true;
@@ -411,8 +411,8 @@ namespace EasyPay
         protected bool GetUserInfoByRedirectURL(Uri URL) {
             if (LoginType == LoginType.Wechat)
             {
-                var keyV = Get3rdUserPrimaryKeyValueByName(URL, "code");
-                if (keyV != null && GetWeChatUserKeyByUserID(keyV))
+                var code = Get3rdUserPrimaryKeyValueByName(URL, "code");
+                if (code != null && GetWeChatUserKeyByCode(code))
                 {
                     var model = JsonModel.LantanexJsonModel.GetWechatUserInfoModel(userKey);
                     return GetUserInfo(model);
@@ -436,7 +436,7 @@ namespace EasyPay
                 }
             }
         }
-        protected string Get3rdUserPrimaryKeyValueByName(Uri URL, string PrimayKeyName) {
+        protected string Get3rdUserPrimaryKeyValueByName(Uri URL, string primaryKeyName) {
             var result = URL.Query.Replace("?", "")
                 .Split('&')
                 .FirstOrDefault(v =>
@@ -446,7 +446,7 @@ namespace EasyPay
                         var array = v.Split('=');
                         if (array.Length == 2)
                         {
-                            if (array[0].Equals(PrimayKeyName, StringComparison.OrdinalIgnoreCase))
+                            if (array[0].Equals(primaryKeyName, StringComparison.OrdinalIgnoreCase))
                             {
                                 return true;
                             }

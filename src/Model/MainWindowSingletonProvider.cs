@@ -53,11 +53,11 @@ namespace EasyPay.Model
                 if (response == null) throw;
                 using (var r = response)
                 {
-                    using (var data0 = r.GetResponseStream())
+                    using (var responseStream = r.GetResponseStream())
                     {
-                        using (var reader0 = new StreamReader(data0))
+                        using (var responseReader = new StreamReader(responseStream))
                         {
-                            result = reader0.ReadToEnd();
+                            result = responseReader.ReadToEnd();
                         }
                     }
                 }

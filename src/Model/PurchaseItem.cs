@@ -6,7 +6,7 @@ namespace EasyPay.Model
         public string Name { get; set; }
         public double Price { get; set; }
         public string StoreID { get; set; }
-        public bool IsRecommand { get; set; }
+        public bool IsRecommend { get; set; }
         public int? VIPType { get; set; }
     }
 }

@@ -42,13 +42,13 @@ namespace EasyPay.ViewModel
             }
         }
 
-        private bool isDispalyCountDown;
-        public bool IsDispalyCountDown
+        private bool isDisplayCountDown;
+        public bool IsDisplayCountDown
         {
-            get { return isDispalyCountDown; }
+            get { return isDisplayCountDown; }
             set
             {
-                Set<bool>("IsDispalyCountDown", ref isDispalyCountDown, value, true);
+                Set<bool>("IsDisplayCountDown", ref isDisplayCountDown, value, true);
             }
         }
         public event Action<TimeSpan> SendTimeSpan;
@@ -81,17 +81,17 @@ namespace EasyPay.ViewModel
             }
         }
         /// <summary>
-        /// Fixed in the constructor from the account. IsShowSubcribe and the discount flags read it
+        /// Fixed in the constructor from the account. IsShowSubscribe and the discount flags read it
         /// without change notification.
         /// </summary>
-        private Platform currentPlatfrom;
+        private Platform currentPlatform;
 
-        public Platform CurrentPlatfrom
+        public Platform CurrentPlatform
         {
-            get { return currentPlatfrom; }
+            get { return currentPlatform; }
             set
             {
-                currentPlatfrom = value;
+                currentPlatform = value;
             }
         }
 
@@ -151,11 +151,11 @@ namespace EasyPay.ViewModel
             }
         }
 
-        public bool IsShowSubcribe
+        public bool IsShowSubscribe
         {
             get
             {
-                return CurrentPlatfrom == Platform.win32;
+                return CurrentPlatform == Platform.win32;
             }
         }
 
@@ -204,7 +204,7 @@ namespace EasyPay.ViewModel
         /// </summary>
         public BuyVIPViewModel()
         {
-            CurrentPlatfrom = UserAccountHelper.DefaultAccount.CurrentPlatform;
+            CurrentPlatform = UserAccountHelper.DefaultAccount.CurrentPlatform;
             GetLoginMessage();
             GetPrivilegeMessage();
             UserAccountHelper.DefaultAccount.CurrentLoginStatusChanged += DefaultAccount_CurrentLoginStatusChanged;
@@ -235,7 +235,7 @@ namespace EasyPay.ViewModel
             // plans after a failed load.
             if (IsShowDiscountNative)
             {
-                IsDispalyCountDown = false;
+                IsDisplayCountDown = false;
                 if (!String.IsNullOrEmpty(UserAccountHelper.FirstLaunchTime))
                 {
                     // The countdown shows while the first launch is under 24 hours old. Example:
@@ -244,7 +244,7 @@ namespace EasyPay.ViewModel
                     // cannot read.
                     if (DateTime.Compare(Convert.ToDateTime(UserAccountHelper.FirstLaunchTime).AddHours(24), DateTime.Now) > 0)
                     {
-                        IsDispalyCountDown = true;
+                        IsDisplayCountDown = true;
                     }
                 }
                 if (String.IsNullOrEmpty(UserAccountHelper.FirstLaunchTime))//首次安装要看是否在24-96署名内
@@ -255,7 +255,7 @@ namespace EasyPay.ViewModel
                 {
                     DateTime now = DateTime.Now;
                     DateTime firstTime = Convert.ToDateTime(UserAccountHelper.FirstLaunchTime);
-                    if (IsDispalyCountDown)
+                    if (IsDisplayCountDown)
                     {
                         if (DateTime.Compare(firstTime.AddHours(24), now) >= 0)
                         {
@@ -358,7 +358,7 @@ namespace EasyPay.ViewModel
                 {
                     // Mac uses the store's price text and server title as given. Other platforms
                     // localize the title and add a currency sign.
-                    if (CurrentPlatfrom==Platform.mac)
+                    if (CurrentPlatform==Platform.mac)
                     {
                         PurchaseItems.Add(new PurchaseItem { DisplayPrice=  item.Price, Price = item.DigitalPrice, Name = item.Title,StoreID=item.Key,VIPType=item.VIPType });
                     }
@@ -417,9 +417,9 @@ namespace EasyPay.ViewModel
                var mostPopular=PurchaseItems.FirstOrDefault();
                 if (mostPopular!=null)
                 {
-                    mostPopular.IsRecommand = true;
+                    mostPopular.IsRecommend = true;
                 }
-                SelectedPurchaseItem =    PurchaseItems.FirstOrDefault(v => v.IsRecommand);
+                SelectedPurchaseItem =    PurchaseItems.FirstOrDefault(v => v.IsRecommend);
             }
            
         }
@@ -432,7 +432,7 @@ namespace EasyPay.ViewModel
             PurchaseDoubleClickPrevent = true;
             if (UserLoginStatus == LoginStatus.Fail)
             {
-                if (CurrentPlatfrom == Platform.win32)
+                if (CurrentPlatform == Platform.win32)
                 {
                     // On win32 the sign-in dialog is awaited. Purchase continues only if
                     // UserLoginStatus became Suc meanwhile, through the login event.
@@ -584,14 +584,14 @@ namespace EasyPay.ViewModel
             {
                 // This is always true on win32. Elsewhere it needs at least one plan whose Unit is
                 // "CNY".
-                return (CurrentPlatfrom==Platform.win32) || ((UserAccountHelper.DefaultAccount.Privileges != null && UserAccountHelper.DefaultAccount.Privileges.Count() > 0 && UserAccountHelper.DefaultAccount.Privileges[0].Unit == "CNY"));
+                return (CurrentPlatform==Platform.win32) || ((UserAccountHelper.DefaultAccount.Privileges != null && UserAccountHelper.DefaultAccount.Privileges.Count() > 0 && UserAccountHelper.DefaultAccount.Privileges[0].Unit == "CNY"));
             }
         }
         public bool IsShowDiscountNative
         {
             get
             {
-                return IsShowDiscount && CurrentPlatfrom == Platform.win32;
+                return IsShowDiscount && CurrentPlatform == Platform.win32;
             }
         }
 
@@ -600,7 +600,7 @@ namespace EasyPay.ViewModel
         /// </summary>
         private void StopTimer()
         {
-            IsDispalyCountDown = false;
+            IsDisplayCountDown = false;
             UserAccountHelper.CountdownTask -= UserAccountHelper_CountdownTask;
             UserAccountHelper.CouponCountDownTimer?.Stop();
            

@@ -33,7 +33,7 @@ namespace EasyPay.ViewModel
             }
         }
 
-        public Platform CurrentPlatfrom
+        public Platform CurrentPlatform
         {
             get;
             set;
@@ -47,7 +47,7 @@ namespace EasyPay.ViewModel
             set 
             { 
                 Set(ref loginStatus, value, true);
-                // These flags derive from the status and CurrentPlatfrom. CurrentPlatfrom raises
+                // These flags derive from the status and CurrentPlatform. CurrentPlatform raises
                 // no change, so they refresh only when the status is set.
                 RaisePropertyChanged(() => IsShowCircleProgress);
                 RaisePropertyChanged(() => IsShowWeChatAndAliLoginPopup);
@@ -57,13 +57,13 @@ namespace EasyPay.ViewModel
         }
 
         public bool IsShowCircleProgress => UserLoginStatus == LoginStatus.Loading;
-        public bool IsShowWeChatAndAliLoginPopup => UserLoginStatus == LoginStatus.Fail && CurrentPlatfrom == Platform.win32;
-        public bool IsShowReloadButton => UserLoginStatus == LoginStatus.Fail && CurrentPlatfrom == Platform.uwp;
+        public bool IsShowWeChatAndAliLoginPopup => UserLoginStatus == LoginStatus.Fail && CurrentPlatform == Platform.win32;
+        public bool IsShowReloadButton => UserLoginStatus == LoginStatus.Fail && CurrentPlatform == Platform.uwp;
 
-        public bool IsShowExitButton => CurrentPlatfrom == Platform.win32;
+        public bool IsShowExitButton => CurrentPlatform == Platform.win32;
 
 
-        public bool AccountCancellation => CurrentPlatfrom == Platform.win32;
+        public bool AccountCancellation => CurrentPlatform == Platform.win32;
 
         public bool IsShowUserInfo => UserLoginStatus == LoginStatus.Suc;
 
@@ -81,9 +81,9 @@ namespace EasyPay.ViewModel
             GetUseAccountMessage();
 
             UserAccountHelper.DefaultAccount.CurrentLoginStatusChanged += DefaultAccount_CurrentLoginStatusChanged;
-            BuyVipCommand = new RelayCommand(OnBuyVipComand);
+            BuyVipCommand = new RelayCommand(OnBuyVipCommand);
             LogoutCommand = new RelayCommand(Logout);
-            CurrentPlatfrom = UserAccountHelper.DefaultAccount.CurrentPlatform;
+            CurrentPlatform = UserAccountHelper.DefaultAccount.CurrentPlatform;
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace EasyPay.ViewModel
             NetPowAnalysisUnite.NetPowAnalysisManager.NotifyVipChanged(false);
         }
 
-        private void OnBuyVipComand()
+        private void OnBuyVipCommand()
         {
             // The dialog's result is not awaited.
             Dialog.Show<BuyVIP>("").GetResultAsync<object>();
