@@ -18,8 +18,8 @@ namespace EasyPay.Example
             account = (BaseUserAccount)UserAccountHelper.DefaultAccount;
             account.VipPurchased += (amount, unit, kind, channel, orderNo, suc) =>
                 Trace.WriteLine($"VipPurchased {amount} {unit} {kind} {channel} {orderNo} {suc}");
-            account.LoginTrackChange += (actionType, statue, failReason, purchaseSource) =>
-                Trace.WriteLine($"LoginTrackChange {actionType} {statue} {failReason} {purchaseSource}");
+            account.LoginTrackChange += (actionType, status, failReason, purchaseSource) =>
+                Trace.WriteLine($"LoginTrackChange {actionType} {status} {failReason} {purchaseSource}");
             _ = UserAccountHelper.DefaultAccount.DefaultUserLoginAsync(true);
         }
 
